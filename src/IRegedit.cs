@@ -1,0 +1,27 @@
+namespace Common {
+    /// <summary>
+    /// Call Open before any get, set or delete, with writable true before writes.
+    /// </summary>
+    public interface IRegedit {
+        void Open(bool writable);
+        void Close();
+
+        void SetValue(string name, int value);
+        void SetValue(string name, double value);
+        void SetValue(string name, long value);
+        void SetValue(string name, string value);
+        void SetValue(string name, bool value);
+
+        /// <summary>
+        /// Each getter returns the given default when the name is absent, and the overload is
+        /// chosen by that default's type.
+        /// </summary>
+        int GetValue(string name, int defaultValue);
+        double GetValue(string name, double defaultValue);
+        long GetValue(string name, long defaultValue);
+        string GetValue(string name, string defaultValue);
+        bool GetValue(string name, bool defaultValue);
+
+        void DeleteValue(string name);
+    }
+}
