@@ -326,13 +326,13 @@ namespace Common
             // culture rules.
             if (_state == State.Editing)
             {
-                _registryKey.SetValue(name, value, RegistryValueKind.String); return;
+                _registryKey.SetValue(name, value.ToString(), RegistryValueKind.String); return;
             }
 
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
-                _registryKey.SetValue(name, value, RegistryValueKind.String);
+                _registryKey.SetValue(name, value.ToString(), RegistryValueKind.String);
                 _registryKey.Close();
                 if (_state == State.Reading) { _registryKey = _baseRegistryKey.OpenSubKey(_regPath); }
             }

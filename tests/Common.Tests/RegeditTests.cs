@@ -1,0 +1,85 @@
+using System;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Common.Tests
+{
+    public class RegeditTests : IDisposable
+    {
+        private readonly string _path = @"Software\CommonTests\" + Guid.NewGuid();
+
+        public void Dispose()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(_path, false);
+        }
+
+        private static void WriteAll(Regedit regedit)
+        {
+            regedit.SetValue("int", 42);
+            regedit.SetValue("long", 1L << 40);
+            regedit.SetValue("string", "text");
+            regedit.SetValue("bool", true);
+            regedit.SetValue("double", 2.5);
+            regedit.SetValue("bytes", new byte[] { 1, 2, 3 });
+        }
+
+        private static void AssertAll(Regedit regedit)
+        {
+            Assert.Equal(42, regedit.GetValue("int", 0));
+            Assert.Equal(1L << 40, regedit.GetValue("long", 0L));
+            Assert.Equal("text", regedit.GetValue("string", ""));
+            Assert.True(regedit.GetValue("bool", false));
+            Assert.Equal(2.5, regedit.GetValue("double", 0.0));
+            Assert.Equal(new byte[] { 1, 2, 3 }, regedit.GetValue("bytes", new byte[0]));
+        }
+
+        [Fact]
+        public void TypedValuesRoundTripWithoutOpen()
+        {
+            var regedit = new Regedit(_path);
+            WriteAll(regedit);
+            AssertAll(new Regedit(_path));
+            Assert.Equal(7, regedit.GetValue("absent", 7));
+        }
+
+        [Fact]
+        public void TypedValuesRoundTripThroughOpenAndClose()
+        {
+            var regedit = new Regedit(_path);
+            regedit.Open(true);
+            WriteAll(regedit);
+            regedit.Close();
+            regedit.Open(false);
+            AssertAll(regedit);
+            regedit.Close();
+        }
+
+        [Fact]
+        public void KeyExistsNeedsOpenAndFollowsDeleteValue()
+        {
+            var regedit = new Regedit(_path);
+            regedit.SetValue("name", "");
+            Assert.Throws<InvalidOperationException>(() => regedit.KeyExists("name"));
+
+            regedit.Open(false);
+            Assert.True(regedit.KeyExists("name"));
+            regedit.DeleteValue("name");
+            regedit.Open(false);
+            Assert.False(regedit.KeyExists("name"));
+            regedit.Close();
+        }
+
+        [Fact]
+        public void SpecialFoldersFallBackToDefaults()
+        {
+            Assert.Equal("/no/such/videos", Regedit.SpecialFolder_MyVideos("/no/such/videos"));
+            Assert.Equal(@"C:\", Regedit.SpecialFolder_SampleMusic);
+        }
+
+        [Fact]
+        public void ApplicationThatIsNotInstalledIsNotFound()
+        {
+            Assert.False(Regedit.IsApplicationInstalled("No such application " + Guid.NewGuid()));
+        }
+    }
+}
