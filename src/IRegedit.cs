@@ -2,9 +2,17 @@ namespace Common {
     /// <summary>
     /// Call Open before any get, set or delete, with writable true before writes.
     /// </summary>
-    public interface IRegedit {
+    public interface IRegedit : System.IDisposable {
         void Open(bool writable);
         void Close();
+
+        /// <summary>
+        /// Open(true) or Open(false), until the returned session is disposed.
+        /// </summary>
+        IRegedit OpenSession();
+        IRegedit OpenReadonlySession();
+
+        bool KeyExists(string name);
 
         void SetValue(string name, int value);
         void SetValue(string name, double value);

@@ -194,6 +194,28 @@ namespace Common
             _state = State.Null;
         }
 
+        public Regedit(Hive hive, string regPath)
+            : this(regPath, hive == Hive.HKLM ? RegistryHive.LocalMachine : RegistryHive.CurrentUser)
+        {
+        }
+
+        public IRegedit OpenSession()
+        {
+            Open(true);
+            return this;
+        }
+
+        public IRegedit OpenReadonlySession()
+        {
+            Open(false);
+            return this;
+        }
+
+        public void Dispose()
+        {
+            Close();
+        }
+
         public void Open(bool writable)
         {
             if (_registryKey != null) { _registryKey.Close(); _registryKey = null; }

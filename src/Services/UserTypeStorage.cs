@@ -18,7 +18,8 @@ namespace Common.Services
 
         public bool RecordExists()
         {
-            return _regedit.KeyExists(RegistryKeyName);
+            using (var session = _regedit.OpenReadonlySession())
+                return session.KeyExists(RegistryKeyName);
         }
 
         public void SaveUserType(bool isBusiness)

@@ -55,6 +55,20 @@ namespace Common.Tests
         }
 
         [Fact]
+        public void SessionsWriteAndReadBackUntilDisposed()
+        {
+            IRegedit regedit = new Regedit(Hive.HKCU, _path);
+            using (var session = regedit.OpenSession())
+                session.SetValue("long", 5L);
+            using (var session = regedit.OpenReadonlySession())
+            {
+                Assert.True(session.KeyExists("long"));
+                Assert.Equal(5L, session.GetValue("long", -1L));
+            }
+            Assert.Throws<InvalidOperationException>(() => regedit.KeyExists("long"));
+        }
+
+        [Fact]
         public void KeyExistsNeedsOpenAndFollowsDeleteValue()
         {
             var regedit = new Regedit(_path);

@@ -1,5 +1,4 @@
 using System;
-using Common.Settings;
 using Common.Tools;
 
 namespace Common.Advertising.Pages.ViewModel

@@ -1,0 +1,11 @@
+namespace Common
+{
+    /// <summary>
+    /// The registry root a Regedit works under.
+    /// </summary>
+    public enum Hive
+    {
+        HKLM,
+        HKCU
+    }
+}
