@@ -9,7 +9,7 @@ namespace Common.Advertising.Pages.ViewModel {
     /// Wraps a page of type T and borrows its text colour, image and "new version" caption, but
     /// always reports that an update is available.
     /// </summary>
-    public class AlwaysUpdate<T> : UpdatePageBase where T : UpdatePageBase, new() {
+    public class AlwaysUpdate<T> : UpdatePageViewModelBase where T : UpdatePageViewModelBase, new() {
         bool _isUpdated;
 
         readonly T _updatePage;
@@ -22,7 +22,7 @@ namespace Common.Advertising.Pages.ViewModel {
         /// Ignores the culture and never performs a real check.
         /// </summary>
         protected override UpdateStatus GetUpdateStatus(CultureInfo culture) {
-            return UpdateStatus.UpdateIsAvailable;
+            return UpdateStatus.NeedUpdate;
         }
 
         public override string TextForeground {
@@ -56,7 +56,7 @@ namespace Common.Advertising.Pages.ViewModel {
             // has a WPF dispatcher, so raising the update here reaches the UI safely.
             backgroundWorker.RunWorkerCompleted += delegate {
                 _isUpdated = true;
-                OnUpdateAdvertising();
+                OnCheckForUpdateComplete(System.EventArgs.Empty);
             };
 
             backgroundWorker.RunWorkerAsync();
