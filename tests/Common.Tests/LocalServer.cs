@@ -48,7 +48,7 @@ namespace Common.Tests
                 try { context = _listener.GetContext(); }
                 catch (Exception) { return; }
                 using (var reader = new StreamReader(context.Request.InputStream))
-                    lock (Requests) Requests.Add((context.Request.Url.ToString(), reader.ReadToEnd(), context.Request.UserAgent));
+                    lock (Requests) Requests.Add((context.Request.RawUrl, reader.ReadToEnd(), context.Request.UserAgent));
                 context.Response.StatusCode = Status;
                 var bytes = Encoding.UTF8.GetBytes(Status == 200 ? Body : string.Empty);
                 context.Response.OutputStream.Write(bytes, 0, bytes.Length);
