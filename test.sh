@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 dotnet build Common.slnx -c Release -nologo -v q
 # Every request of the tests, to 127.0.0.1 or to an address that the code names, goes to the
 # tests' own listener on this machine.
-export http_proxy=http://127.0.0.1:18431/
+export http_proxy=http://127.0.0.1:18431/ https_proxy=http://127.0.0.1:18431/
 status=0
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \

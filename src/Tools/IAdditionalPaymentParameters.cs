@@ -7,5 +7,6 @@ namespace Common.Tools
     {
         void SetAdditionalParameter(string key, string value);
         void CleanAdditionalParameters();
+        string GenerateSerializeJson(bool particularGoldPackFeatureIsApplicable);
     }
 }

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common.Services;
-using Common.Tools.Enums;
-using Common.Tools.SLT;
 
 namespace Common.Views
 {

@@ -34,7 +34,7 @@ namespace Common.Tools.Monetization {
         }
 
         public override string GenerateLink() {
-            string urlFormat = _environmentProvider.GetEnvironment() == ApplicationEnvironment.Production ? UrlBase :UrlBaseStaging;
+            string urlFormat = _environmentProvider.GetEnvironment() == EnvironmentType.Production ? UrlBase :UrlBaseStaging;
             string payPalCountry = ConvertToPayPalCountry(ExtractCountryCode(_cultureInfo));
             // The analytics session id travels in the custom field as Base64 JSON. It is
             // Guid.Empty unless set after construction.
@@ -64,8 +64,8 @@ namespace Common.Tools.Monetization {
         }
 
         private string ConvertToPayPalCountry(string twoLettersCountryCode) {
-            // Codes without an entry pass through unchanged.
-            return _convertToPayPalCountryCodes.ContainsKey(twoLettersCountryCode)? _convertToPayPalCountryCodes[twoLettersCountryCode]: twoLettersCountryCode;
+            // Codes without an entry, and a null code, pass through unchanged.
+            return twoLettersCountryCode != null && _convertToPayPalCountryCodes.ContainsKey(twoLettersCountryCode)? _convertToPayPalCountryCodes[twoLettersCountryCode]: twoLettersCountryCode;
         }
 
         private string ExtractCountryCode(string cultureName) {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Common.Services;
-using Common.Tools.PacksCache;
-using Common.Tools.RestartWithAffid;
 
 namespace Common.Views.Packs
 {

@@ -1,0 +1,7 @@
+namespace Common {
+    /// <summary>
+    /// What drives the super sale pack state machine; declared for its callers.
+    /// </summary>
+    public enum SuperSalePackStateMachineTrigger {
+    }
+}
