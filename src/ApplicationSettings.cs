@@ -4,18 +4,19 @@ namespace Common
 {
     /// <summary>
     /// The program's settings, read from and written to the registry (HKCU, under the product's
-    /// path) at each access.
+    /// path) at each access. Each access has a Regedit of its own, as the update check reads and
+    /// writes them on a worker thread.
     /// </summary>
     public class ApplicationSettings
     {
-        private readonly IRegedit _regedit = new Regedit(Hive.HKCU, @"SOFTWARE\Dravoto\DravotoVideoConverter");
+        private static IRegedit Store => new Regedit(Hive.HKCU, @"SOFTWARE\Dravoto\DravotoVideoConverter");
 
         public static ApplicationSettings Instance { get; } = new ApplicationSettings();
 
         public string ChangelogURL
         {
-            get { return _regedit.GetValue("ChangelogURL", string.Empty); }
-            set { _regedit.SetValue("ChangelogURL", value); }
+            get { return Store.GetValue("ChangelogURL", string.Empty); }
+            set { Store.SetValue("ChangelogURL", value); }
         }
 
         /// <summary>
@@ -23,14 +24,14 @@ namespace Common
         /// </summary>
         public string LastCheckUpdate
         {
-            get { return _regedit.GetValue("LastCheckUpdate", string.Empty); }
-            set { _regedit.SetValue("LastCheckUpdate", value); }
+            get { return Store.GetValue("LastCheckUpdate", string.Empty); }
+            set { Store.SetValue("LastCheckUpdate", value); }
         }
 
         public int UpdateAlreadyShownTimes
         {
-            get { return _regedit.GetValue("UpdateAlreadyShownTimes", 0); }
-            set { _regedit.SetValue("UpdateAlreadyShownTimes", value); }
+            get { return Store.GetValue("UpdateAlreadyShownTimes", 0); }
+            set { Store.SetValue("UpdateAlreadyShownTimes", value); }
         }
 
         /// <summary>
@@ -38,8 +39,8 @@ namespace Common
         /// </summary>
         public string Culture
         {
-            get { return _regedit.GetValue("Culture", CultureInfo.CurrentUICulture.Name); }
-            set { _regedit.SetValue("Culture", value); }
+            get { return Store.GetValue("Culture", CultureInfo.CurrentUICulture.Name); }
+            set { Store.SetValue("Culture", value); }
         }
     }
 }

@@ -2,23 +2,15 @@ using System;
 using Analytics;
 using Analytics.Events.FVC;
 using Common.Services;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Common.Tests
 {
-    public class BusinessUserDetectionTests : IDisposable
+    public class BusinessUserDetectionTests : RegistryTestBase
     {
-        private readonly string _path = @"Software\CommonTests\" + Guid.NewGuid();
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(_path, false);
-        }
-
         private CachedBusinessUserDetector CreateDetector(IAnalytics analytics)
         {
-            return new CachedBusinessUserDetector(new ComputerDomainInformationService(), new UserTypeStorage(new Regedit(_path)), analytics);
+            return new CachedBusinessUserDetector(new ComputerDomainInformationService(), new UserTypeStorage(new Regedit(RegistryPath)), analytics);
         }
 
         [Fact]
@@ -38,7 +30,7 @@ namespace Common.Tests
         [Fact]
         public void StoredBusinessRecordIsReadBack()
         {
-            new UserTypeStorage(new Regedit(_path)).SaveUserType(true);
+            new UserTypeStorage(new Regedit(RegistryPath)).SaveUserType(true);
             var analytics = new RecordingAnalytics();
             Assert.True(CreateDetector(analytics).IsBusinessUser());
             Assert.Empty(analytics.Events);

@@ -1,11 +1,10 @@
 using System;
 using Common.Features;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Common.Tests
 {
-    public class FeaturesTests : IDisposable
+    public class FeaturesTests : RegistryTestBase
     {
         private class ActivationDate : IBusinessFeatureActivationDateProvider
         {
@@ -13,16 +12,9 @@ namespace Common.Tests
             public DateTime GetActivationDate() { return Date; }
         }
 
-        private readonly string _path = @"Software\CommonTests\" + Guid.NewGuid();
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(_path, false);
-        }
-
         private Regedit Installed(DateTime date)
         {
-            var regedit = new Regedit(_path);
+            var regedit = new Regedit(RegistryPath);
             regedit.SetValue("InstallationDate", date.ToBinary());
             return regedit;
         }
@@ -54,7 +46,7 @@ namespace Common.Tests
         [Fact]
         public void MissingInstallationDateIsANewInstallation()
         {
-            Assert.True(new WebPackFeature(new Regedit(_path)).IsApplicable());
+            Assert.True(new WebPackFeature(new Regedit(RegistryPath)).IsApplicable());
         }
 
         [Fact]

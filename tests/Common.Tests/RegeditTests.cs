@@ -1,18 +1,10 @@
 using System;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Common.Tests
 {
-    public class RegeditTests : IDisposable
+    public class RegeditTests : RegistryTestBase
     {
-        private readonly string _path = @"Software\CommonTests\" + Guid.NewGuid();
-
-        public void Dispose()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(_path, false);
-        }
-
         private static void WriteAll(Regedit regedit)
         {
             regedit.SetValue("int", 42);
@@ -36,16 +28,16 @@ namespace Common.Tests
         [Fact]
         public void TypedValuesRoundTripWithoutOpen()
         {
-            var regedit = new Regedit(_path);
+            var regedit = new Regedit(RegistryPath);
             WriteAll(regedit);
-            AssertAll(new Regedit(_path));
+            AssertAll(new Regedit(RegistryPath));
             Assert.Equal(7, regedit.GetValue("absent", 7));
         }
 
         [Fact]
         public void TypedValuesRoundTripThroughOpenAndClose()
         {
-            var regedit = new Regedit(_path);
+            var regedit = new Regedit(RegistryPath);
             regedit.Open(true);
             WriteAll(regedit);
             regedit.Close();
@@ -57,7 +49,7 @@ namespace Common.Tests
         [Fact]
         public void SessionsWriteAndReadBackUntilDisposed()
         {
-            IRegedit regedit = new Regedit(Hive.HKCU, _path);
+            IRegedit regedit = new Regedit(Hive.HKCU, RegistryPath);
             using (var session = regedit.OpenSession())
                 session.SetValue("long", 5L);
             using (var session = regedit.OpenReadonlySession())
@@ -71,7 +63,7 @@ namespace Common.Tests
         [Fact]
         public void KeyExistsNeedsOpenAndFollowsDeleteValue()
         {
-            var regedit = new Regedit(_path);
+            var regedit = new Regedit(RegistryPath);
             regedit.SetValue("name", "");
             Assert.Throws<InvalidOperationException>(() => regedit.KeyExists("name"));
 
