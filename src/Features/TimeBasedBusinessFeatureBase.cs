@@ -28,12 +28,7 @@ namespace Common.Features
 
         public bool IsApplicable()
         {
-            if (_regedit == null)
-            {
-                return IsApplicableInternal();
-            }
-
-            return IsApplicableInternal() && GetInstallationDate() >= _activationDate();
+            return IsApplicableInternal() && (_regedit == null || GetInstallationDate() >= _activationDate());
         }
 
         protected virtual bool IsApplicableInternal()
