@@ -220,7 +220,8 @@ namespace Common
         {
             if (_registryKey != null) { _registryKey.Close(); _registryKey = null; }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, writable);
-            _state = writable ? State.Editing : State.Reading;
+            // An absent subkey leaves the state Null, so reads return their defaults.
+            _state = _registryKey == null ? State.Null : writable ? State.Editing : State.Reading;
         }
 
         public void Close()
@@ -242,7 +243,9 @@ namespace Common
             if (_state == State.Editing) { _registryKey.SetValue(name, value, RegistryValueKind.DWord); return; }
 
             // Not in Editing, so a writable key is opened for this one write and closed. In
-            // Reading a read-only key is then reopened so later reads can still use _registryKey.
+            // Reading the read-only key is closed first and reopened after, so later reads can
+            // still use _registryKey.
+            if (_state == State.Reading) { _registryKey.Close(); }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
@@ -257,6 +260,7 @@ namespace Common
             if (String.IsNullOrEmpty(name)) { return; }
             if (_state == State.Editing) { _registryKey.SetValue(name, value, RegistryValueKind.QWord); return; }
 
+            if (_state == State.Reading) { _registryKey.Close(); }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
@@ -274,6 +278,7 @@ namespace Common
             if (value == null || name == null) { return; }
             if (_state == State.Editing) { _registryKey.SetValue(name, value, RegistryValueKind.String); return; }
 
+            if (_state == State.Reading) { _registryKey.Close(); }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
@@ -284,8 +289,7 @@ namespace Common
         }
 
         /// <summary>
-        /// No name check. Write errors are swallowed, and in that case the read-only key is not
-        /// reopened.
+        /// No name check. Write errors are swallowed.
         /// </summary>
         public void SetValue(string name, byte[] value)
         {
@@ -302,6 +306,7 @@ namespace Common
             }
             else
             {
+                if (_state == State.Reading) { _registryKey.Close(); }
                 _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
                 if (_registryKey != null)
                 {
@@ -311,7 +316,6 @@ namespace Common
                     }
                     catch (Exception)
                     {
-                        return;
                     }
                     finally
                     {
@@ -329,6 +333,7 @@ namespace Common
             // Stored as DWord 1 or 0; GetValue(bool) treats any nonzero DWord as true.
             if (_state == State.Editing) { _registryKey.SetValue(name, value ? 1 : 0, RegistryValueKind.DWord); return; }
 
+            if (_state == State.Reading) { _registryKey.Close(); }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
@@ -351,6 +356,7 @@ namespace Common
                 _registryKey.SetValue(name, value.ToString(), RegistryValueKind.String); return;
             }
 
+            if (_state == State.Reading) { _registryKey.Close(); }
             _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
             if (_registryKey != null)
             {
@@ -445,9 +451,9 @@ namespace Common
                 var sval = (string)_registryKey.GetValue(name, defaultValue.ToString()); 
 
                 double res; 
-                // Text that does not parse returns NaN, not defaultValue. A missing value falls
-                // back to defaultValue.ToString(), which parses back in the same culture.
-                return double.TryParse(sval, out res) ? res : double.NaN;
+                // A missing value falls back to defaultValue.ToString(), which parses back in the
+                // same culture.
+                return double.TryParse(sval, out res) ? res : defaultValue;
 
             }
 
@@ -458,10 +464,9 @@ namespace Common
                 _registryKey.Close();
                 
                 double res;
-                return double.TryParse(sval, out res) ? res : double.NaN;
+                return double.TryParse(sval, out res) ? res : defaultValue;
             }
-            // An absent subkey also yields NaN rather than defaultValue.
-            return double.NaN;
+            return defaultValue;
         }
 
         /// <summary>
@@ -493,18 +498,19 @@ namespace Common
         }
 
         /// <summary>
-        /// Always opens its own writable key, whatever the state. RegistryKey.DeleteValue throws if
-        /// the value does not exist.
+        /// Always opens its own writable key, whatever the state, and leaves the key of Open as it
+        /// is. RegistryKey.DeleteValue throws if the value does not exist.
         /// </summary>
         public void DeleteValue(string name)
         {
             if (name == null) { return; }
 
-            _registryKey = _baseRegistryKey.OpenSubKey(_regPath, true);
-            if (_registryKey != null)
+            using (var registryKey = _baseRegistryKey.OpenSubKey(_regPath, true))
             {
-                _registryKey.DeleteValue(name);
-                _registryKey.Close();
+                if (registryKey != null)
+                {
+                    registryKey.DeleteValue(name);
+                }
             }
         }
 

@@ -32,10 +32,12 @@ namespace Common.Services {
 			}
 			// Sleeps outside the lock so concurrent callers are not blocked.
 			Thread.Sleep(computedTime);
-			action();
-
-			lock (this._locker) {
-				_showing = false;
+			try {
+				action();
+			} finally {
+				lock (this._locker) {
+					_showing = false;
+				}
 			}
 		}
 

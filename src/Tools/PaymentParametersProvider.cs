@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GAnalytics;
 using Newtonsoft.Json;
 
@@ -56,7 +57,7 @@ namespace Common.Tools
             return JsonConvert.SerializeObject( new
             {
                 user_id = _commonAmplitudeEventProperties.UserId,
-                installation_date = InstallationDateTime.ToString("yyyyMMdd"),
+                installation_date = InstallationDateTime.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
                 app_version = _commonAmplitudeEventProperties.AppVersion,
                 session_id = _commonAmplitudeEventProperties.SessionId,
                 country = _commonAmplitudeEventProperties.Country,

@@ -11,20 +11,10 @@ namespace Common.Tools
     {
         private WebResponse _lastResponse;
 
-        /// <summary>
-        /// A request that fails gives an empty string.
-        /// </summary>
         public string GetString(Uri uri)
         {
-            try
-            {
-                using (var client = new System.Net.WebClient())
-                    return client.DownloadString(uri);
-            }
-            catch (WebException)
-            {
-                return string.Empty;
-            }
+            using (var client = new System.Net.WebClient())
+                return client.DownloadString(uri);
         }
 
         public WebResponse Post(Uri uri, byte[] data)

@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using Analytics;
 using Analytics.Events.FVC;
 using Common.Features;
@@ -118,7 +120,17 @@ namespace Common.Tests
             parameters.SetAdditionalParameter("source", "banner");
             var payment = FastSpringPaymentWithAnalytics.CreateOneStepPayment("gold", new ParticularGoldPackFeature(true), parameters, new WebPaymentAnalyticsSender(_environment));
             payment.SetPaymentSessionGuid(Session);
-            payment.SendAnalytics();
+            var culture = Thread.CurrentThread.CurrentCulture;
+            // The installation day stays Gregorian under a culture whose calendar is not.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                payment.SendAnalytics();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
             var post = Assert.Single(_server.Requests);
             Assert.Equal("http://staging-pay.payments.example/analytics/payment_analytic_writer.php", post.Url);
             var json = JObject.Parse(Uri.UnescapeDataString(post.Body.Split(new[] { "&param=" }, 2, StringSplitOptions.None)[1]));

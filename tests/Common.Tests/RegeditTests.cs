@@ -70,9 +70,18 @@ namespace Common.Tests
             regedit.Open(false);
             Assert.True(regedit.KeyExists("name"));
             regedit.DeleteValue("name");
-            regedit.Open(false);
             Assert.False(regedit.KeyExists("name"));
             regedit.Close();
+        }
+
+        [Fact]
+        public void SessionOnAnAbsentLocalMachineKeyGivesDefaults()
+        {
+            using (var session = new Regedit(Hive.HKLM, RegistryPath).OpenSession())
+            {
+                session.SetValue("long", 5L);
+                Assert.Equal(-1L, session.GetValue("long", -1L));
+            }
         }
 
         [Fact]

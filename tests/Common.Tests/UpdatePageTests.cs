@@ -8,8 +8,24 @@ using Xunit;
 
 namespace Common.Tests
 {
-    public class UpdatePageTests
+    public class UpdatePageTests : IDisposable
     {
+        private readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
+        /// <summary>
+        /// The pages run under a culture whose calendar is not Gregorian: the stored day must not
+        /// follow it.
+        /// </summary>
+        public UpdatePageTests()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("th-TH");
+        }
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = _culture;
+        }
+
         public class UpdatePage : UpdatePageViewModelBase
         {
             public static UpdateStatus Status = UpdateStatus.NeedUpdate;
@@ -26,8 +42,8 @@ namespace Common.Tests
             public override string NewVersionIsAvailable => "New version";
         }
 
-        private static readonly string Yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd");
-        private static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
+        private static readonly string Yesterday = DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        private static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
 
         private static void Settings(string lastCheckUpdate, int shownTimes)
         {

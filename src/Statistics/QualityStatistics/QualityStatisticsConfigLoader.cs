@@ -148,7 +148,16 @@ namespace Common.Statistics.QualityStatistics
         private QualityStatisticsConfig LoadFromRemoteSource()
         {
             var uri = new Uri(_configUrl);
-            string config = _client.GetString(uri);
+            string config;
+            try
+            {
+                config = _client.GetString(uri);
+            }
+            catch (Exception)
+            {
+                // A failed request counts as no settings, so LoadConfig falls back to Default.
+                return QualityStatisticsConfig.Empty;
+            }
             QualityStatisticsConfig result = ParseConfig(config);
             return result;
         }
