@@ -174,7 +174,7 @@ namespace Common.Advertising.Pages.ViewModel
 				// The date is refreshed only when up to date. While an update is pending, every
 				// later start checks again. Resetting the counter lets a later version be shown
 				// twice again.
-				ApplicationSettings.Instance.LastCheckUpdate = DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+				ApplicationSettings.Instance.LastCheckUpdate = DateTime.Today.ToString(_dateFormatterString, CultureInfo.InvariantCulture);
 				ApplicationSettings.Instance.UpdateAlreadyShownTimes = 0;
 			}
 			if (updateStatus == UpdateStatus.NeedUpdate)
