@@ -9,7 +9,7 @@ namespace Common.Advertising.Pages.ViewModel
 {
 	public class TimerViewModel : INotifyPropertyChanged
 	{
-		private Timer _dispatcherTimer;
+		private Timer _timer;
 		public string Seconds { get; set; }
 		public string Minutes { get; set; }
 		public string Hours { get; private set; }
@@ -31,13 +31,13 @@ namespace Common.Advertising.Pages.ViewModel
 
 		private void StartTimer()
 		{
-			if (_dispatcherTimer == null)
+			if (_timer == null)
 			{
-				this.Timerinitialize();
+				this.InitializeTimer();
 			}
 		}
 
-		private void dispatcherTimer_Tick(object sender, EventArgs e)
+		private void OnTimerElapsed(object sender, EventArgs e)
 		{
 			var currentDateTimeUtc = DateTime.UtcNow;
 			// DeadlineUtc is compared with UtcNow, so it must be given in UTC.
@@ -45,7 +45,7 @@ namespace Common.Advertising.Pages.ViewModel
 			// Values from the last tick stay displayed after stopping.
 			if (timeLeft.TotalSeconds <= 0)
 			{
-				_dispatcherTimer.Stop();
+				_timer.Stop();
 				return;
 			}
 			var hoursValue = (int) (timeLeft.TotalSeconds/3600);
@@ -62,17 +62,17 @@ namespace Common.Advertising.Pages.ViewModel
 			this.OnPropertyChanged("Hours");
 		}
 
-		private void Timerinitialize()
+		private void InitializeTimer()
 		{
 			this.Minutes = "00";
 			this.Seconds = "00";
 			this.Hours = "00";
-			this._dispatcherTimer = new Timer();
+			this._timer = new Timer();
 			// Elapsed is raised on a thread-pool thread, so change notifications arrive off the UI
 			// thread.
-			this._dispatcherTimer.Elapsed += dispatcherTimer_Tick;
-			this._dispatcherTimer.Interval = 1000f;
-			this._dispatcherTimer.Start();
+			this._timer.Elapsed += OnTimerElapsed;
+			this._timer.Interval = 1000;
+			this._timer.Start();
 		}
 	}
 }
