@@ -70,7 +70,7 @@ namespace Common.Tools
             // Rounds to cents through decimal to avoid binary float error, e.g. 9.99 becomes 999
             // and 12.345 becomes 1234 under banker's rounding. Values beyond int range throw
             // OverflowException.
-            int covertedPriceInDollars = Convert.ToInt32(Math.Round(Convert.ToDecimal(priceInDollars), 2) * 100);
+            int priceInCents = Convert.ToInt32(Math.Round(Convert.ToDecimal(priceInDollars), 2) * 100);
             StringBuilder builder = new StringBuilder(_url);
             if (!string.IsNullOrEmpty(_userGuid))
             {
@@ -83,11 +83,11 @@ namespace Common.Tools
                     }
                 );
                 
-                builder.AppendFormat("?tags=total={0}&referrer={1}", covertedPriceInDollars, referrer); 
+                builder.AppendFormat("?tags=total={0}&referrer={1}", priceInCents, referrer); 
             } 
             else
             {
-                builder.AppendFormat("?tags=total={0}", covertedPriceInDollars); 
+                builder.AppendFormat("?tags=total={0}", priceInCents); 
             }
 
             return builder.ToString();
