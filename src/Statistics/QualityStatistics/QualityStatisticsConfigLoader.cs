@@ -113,10 +113,10 @@ namespace Common.Statistics.QualityStatistics
             {
                 // Takes the first match at any depth under the root. A missing element yields a
                 // value that fails the TryParse calls above.
-                XElement isEnabled = document.Root.Descendants(elementName).FirstOrDefault();
-                if (isEnabled != null)
+                XElement element = document.Root.Descendants(elementName).FirstOrDefault();
+                if (element != null)
                 {
-                    return isEnabled.Value;
+                    return element.Value;
                 }
             }
 
@@ -135,8 +135,7 @@ namespace Common.Statistics.QualityStatistics
                 using (
                     FileStream stream = File.OpenRead(_localConfigFilename))
                 {
-                    QualityStatisticsConfig result = _serializer.Deserialize(stream);
-                    return result;
+                    return _serializer.Deserialize(stream);
                 }
             }
             catch (Exception)
@@ -158,8 +157,7 @@ namespace Common.Statistics.QualityStatistics
                 // A failed request counts as no settings, so LoadConfig falls back to Default.
                 return QualityStatisticsConfig.Empty;
             }
-            QualityStatisticsConfig result = ParseConfig(config);
-            return result;
+            return ParseConfig(config);
         }
     }
 }
