@@ -14,7 +14,7 @@ namespace Common.Tools.Monetization {
 
         private readonly string _productId;
         private readonly double _paymentAmount;
-        private readonly string _cultureInfo;
+        private readonly string _cultureName;
         private readonly IEnvironmentProvider _environmentProvider;
         private readonly IAnalytics _analytics;
         private readonly HttpClient _httpClient;
@@ -26,7 +26,7 @@ namespace Common.Tools.Monetization {
             AnalyticSessionGuid = Guid.Empty;
             _productId = productId;
             _paymentAmount = paymentAmount;
-            _cultureInfo = cultureInfo;
+            _cultureName = cultureInfo;
             _environmentProvider = environmentProvider;
             _analytics = analytics;
             _httpClient = httpClient;
@@ -35,7 +35,7 @@ namespace Common.Tools.Monetization {
 
         public override string GenerateLink() {
             string urlFormat = _environmentProvider.GetEnvironment() == EnvironmentType.Production ? UrlBase :UrlBaseStaging;
-            string payPalCountry = ConvertToPayPalCountry(ExtractCountryCode(_cultureInfo));
+            string payPalCountry = ConvertToPayPalCountry(ExtractCountryCode(_cultureName));
             // The analytics session id travels in the custom field as Base64 JSON. It is
             // Guid.Empty unless set after construction.
             string customAsBase64 = ObjectToBase64EncodedJsonSerializator.Serialize(new { AnalyticsGuid = AnalyticSessionGuid.ToString() });
