@@ -98,12 +98,12 @@ namespace Common
             regKey = regKey.CreateSubKey(String.Format(@"Software\Microsoft\Windows\CurrentVersion\Explorer\{0}", subKey));
             // A value that is not a string becomes null, and Directory.Exists(null) is false, so
             // defaultPath is returned.
-            var mvp = regKey.GetValue(key, defaultPath) as string;
+            var path = regKey.GetValue(key, defaultPath) as string;
 
             regKey.Close();
 
-            if (!Directory.Exists(mvp)) { mvp = defaultPath; }
-            return mvp;
+            if (!Directory.Exists(path)) { path = defaultPath; }
+            return path;
         }
 
         public static string SpecialFolder_SampleMusic
